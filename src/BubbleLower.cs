@@ -68,8 +68,6 @@ public class BubbleLower : MonoBehaviour
         // enter this branch.
         if (Input.anyKeyDown && type == "hidden" && Input.inputString != "")
         {
-            // These checks are separate ifs, not else-ifs, so two letters pressed in one frame
-            // would each be scored.
             if (Input.GetKeyDown(KeyCode.T))
             {
                 type = "T";
@@ -89,7 +87,7 @@ public class BubbleLower : MonoBehaviour
                     gameManager.SubstractfromScore();
                 }
             }
-            if (Input.GetKeyDown(KeyCode.A))
+            else if (Input.GetKeyDown(KeyCode.A))
             {
                 type = "A";
                 gameManager.lowerType = type;
@@ -109,7 +107,7 @@ public class BubbleLower : MonoBehaviour
                 }
             }
 
-            if (Input.GetKeyDown(KeyCode.G))
+            else if (Input.GetKeyDown(KeyCode.G))
             {
                 type = "G";
                 gameManager.lowerType = type;
@@ -129,7 +127,7 @@ public class BubbleLower : MonoBehaviour
                 }
             }
 
-            if (Input.GetKeyDown(KeyCode.C))
+            else if (Input.GetKeyDown(KeyCode.C))
             {
                 type = "C";
                 gameManager.lowerType = type;

@@ -98,8 +98,8 @@ public class MyGameManager : MonoBehaviour
                     Debug.LogWarning("CURRENT LEVEL: " + currentLevel + ", YOU LOST");
                     // Saves the match count for the score screen before the game-over scene loads.
                     PlayerPrefs.SetInt("PointsScored", currentScore);
-                    LevelIncrease();
                 }
+                LevelIncrease();
 
             }
         }

@@ -4,6 +4,7 @@ public class Spawner : MonoBehaviour
 {
 
     [SerializeField] GameObject bubblePrefab;
+    GameObject lastBubble;
     Rigidbody2D rb;
     public float xpos;
     public float ypos;
@@ -18,17 +19,15 @@ public class Spawner : MonoBehaviour
     void SpawnEnemy()
     {
         Vector3 newPos = new Vector3(xpos, ypos); 
-        // The field is overwritten with the new instance, so later spawns clone the previous
-        // bubble and distance is measured from the newest one.
-        bubblePrefab = Instantiate(bubblePrefab, newPos, Quaternion.identity);
-        bubblePrefab.GetComponent<Rigidbody2D>().velocity = new Vector2(bubbleSpeed, 0f);
+        lastBubble = Instantiate(bubblePrefab, newPos, Quaternion.identity);
+        lastBubble.GetComponent<Rigidbody2D>().velocity = new Vector2(bubbleSpeed, 0f);
     }
 
     public void Update()
     {
-        // A new bubble appears once the last one has moved spawnDistance units from the spawner,
-        // so spacing stays constant whatever the speed.
-        if (Vector3.Distance(transform.position, bubblePrefab.transform.position) >= spawnDistance)
+        // A new bubble appears once the last one has moved spawnDistance units from the spawn
+        // point, or has gone, so spacing stays constant whatever the speed.
+        if (lastBubble == null || Vector3.Distance(new Vector3(xpos, ypos), lastBubble.transform.position) >= spawnDistance)
         {
             SpawnEnemy();
         }

@@ -102,6 +102,7 @@ namespace UnityEngine
             foreach (GameObject o in destroyed.OfType<GameObject>())
             {
                 if (objects.Remove(o)) Print(o.name + " destroyed");
+                o.gone = true;
             }
             destroyed.Clear();
             if (Ended) Print("quit");
@@ -129,12 +130,22 @@ namespace UnityEngine
     public class Object
     {
         string objectName;
+        internal bool gone;
 
         public virtual string name { get => objectName; set => objectName = value; }
 
         public static T FindObjectOfType<T>() where T : Object => Engine.Live<T>().FirstOrDefault();
 
         public static Object[] FindObjectsOfType(Type type) => Engine.Live<Component>().Where(type.IsInstanceOfType).ToArray();
+
+        // A destroyed object equals null, as in Unity.
+        public static bool operator ==(Object a, Object b) => a is null || a.gone ? b is null || b.gone : (object)a == b;
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public override bool Equals(object other) => base.Equals(other);
+
+        public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj) => Engine.destroyed.Add(obj);
 
@@ -143,6 +154,7 @@ namespace UnityEngine
         // Copies the original's components with their field values, as Unity copies a prefab.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject copy = new GameObject(original.name);
             copy.components = original.components.Select(c => c.CopyTo(copy)).ToList();
             copy.transform.position = position;

@@ -74,17 +74,28 @@ public class GameTests
     [Fact]
     public void SpawnersKeepTheLanesMoving()
     {
-        Load("SampleScene");
+        // Missed bubbles cost no level here.
+        Load("Tutorial");
+        Spawner spawner = Object.FindObjectOfType<Spawner>();
+        // Spacing counts from the spawn point, wherever the spawner itself stands.
+        spawner.transform.position = new Vector3(0, 0);
         Bubble first = Object.FindObjectOfType<Bubble>();
         Assert.Equal(1.5f, first.transform.position.y);
         Assert.Single(Object.FindObjectsOfType(typeof(BubbleLower)));
         float x = first.transform.position.x;
         for (int i = 0; i < 100; i++) Engine.Step();
-        Assert.Equal(x + 100 * 2 * 0.8f * 0.02f, first.transform.position.x, 3);
+        Assert.Equal(x + 100 * 2 * 1.25f * 0.02f, first.transform.position.x, 3);
         Until(() => Object.FindObjectsOfType(typeof(Bubble)).Length == 2);
-        Assert.InRange(first.transform.position.x, -3f, -2.96f);
+        Assert.InRange(first.transform.position.x, -3f, -2.95f);
         Until(() => !Object.FindObjectsOfType(typeof(Bubble)).Contains(first));
         Assert.True(first.transform.position.x > 8.89f);
+
+        // Spaced wider than the view, the newest bubble leaves before the next one is due.
+        spawner.spawnDistance = 20;
+        Object newest = Object.FindObjectsOfType(typeof(Bubble)).Last();
+        Until(() => !Object.FindObjectsOfType(typeof(Bubble)).Contains(newest));
+        Engine.Step();
+        Assert.Single(Object.FindObjectsOfType(typeof(Bubble)));
     }
 
     [Fact]
@@ -156,7 +167,8 @@ public class GameTests
         for (int i = 0; i < 2; i++) Type(gameManager, t => t);
         for (int i = 0; i < 12; i++) Type(gameManager, Partner);
         Type(gameManager, t => t);
-        Assert.Equal(1, gameManager.currentLevel);
+        Assert.Equal((1, 0.8f), (gameManager.currentLevel, Time.timeScale));
+        Assert.Equal(new[] { "Human 1", "Light 1", "Light 2" }, ShownPictures());
     }
 
     [Fact]
