@@ -114,9 +114,9 @@ public class MyGameManager : MonoBehaviour
         levelManager.LoadScene("GameOver");
     }
 
-    public void DisplayScore(int addedScore)
+    public void DisplayScore(int score)
     {
-        scoreText.text = "Score: " + addedScore.ToString("0000");
+        scoreText.text = "Score: " + score.ToString("0000");
     }
 
     public void LevelIncrease()
