@@ -121,8 +121,7 @@ public class MyGameManager : MonoBehaviour
 
     public void LevelIncrease()
     {
-        // Local variable, distinct from the public timeFactor field.
-        float timeFactor = 0;
+        float levelTimeFactor = 0;
         if (currentSceneName == gameLevelName)
         {
             // Levels below 0 or above 4 are only clamped here; no speed or sprite change is made
@@ -134,8 +133,8 @@ public class MyGameManager : MonoBehaviour
             {
                 // Slows time to 0.1 before loading GameOver; Invoke runs on scaled time, so the
                 // 0.1 s delay lasts about 1 s of real time.
-                timeFactor = 0.1f;
-                Time.timeScale = timeFactor;
+                levelTimeFactor = 0.1f;
+                Time.timeScale = levelTimeFactor;
                 MapSpriteEditor.SpawnSprite();
                 Invoke("LoadGameOverLevel", 0.1f);
                 return;
@@ -143,32 +142,32 @@ public class MyGameManager : MonoBehaviour
 
             else if (currentLevel == 1)
             {
-                timeFactor = 0.8f;
+                levelTimeFactor = 0.8f;
                 // currentSpeed starts at 0 and this branch never raises it, so the test always
                 // passes and timeScale is always set.
-                if (currentSpeed < timeFactor) Time.timeScale = timeFactor;
-                else currentSpeed = timeFactor;
+                if (currentSpeed < levelTimeFactor) Time.timeScale = levelTimeFactor;
+                else currentSpeed = levelTimeFactor;
                 MapSpriteEditor.SpawnSprite();
             }
             else if (currentLevel == 2)
             {
-                timeFactor = 1.25f;
-                if (currentSpeed < timeFactor) Time.timeScale = timeFactor;
-                else currentSpeed = timeFactor;
+                levelTimeFactor = 1.25f;
+                if (currentSpeed < levelTimeFactor) Time.timeScale = levelTimeFactor;
+                else currentSpeed = levelTimeFactor;
                 MapSpriteEditor.SpawnSprite();
             }
             else if (currentLevel == 3)
             {
-                timeFactor = 1.8f;
-                if (currentSpeed < timeFactor) Time.timeScale = timeFactor;
-                else currentSpeed = timeFactor;
+                levelTimeFactor = 1.8f;
+                if (currentSpeed < levelTimeFactor) Time.timeScale = levelTimeFactor;
+                else currentSpeed = levelTimeFactor;
                 MapSpriteEditor.SpawnSprite();
             }
             else if (currentLevel == 4)
             {
-                timeFactor = 2.25f;
-                if (currentSpeed < timeFactor) Time.timeScale = timeFactor;
-                else currentSpeed = timeFactor;
+                levelTimeFactor = 2.25f;
+                if (currentSpeed < levelTimeFactor) Time.timeScale = levelTimeFactor;
+                else currentSpeed = levelTimeFactor;
                 MapSpriteEditor.SpawnSprite();
             }
             else if (currentLevel > 4) currentLevel = 4;
@@ -176,8 +175,8 @@ public class MyGameManager : MonoBehaviour
         else if (currentSceneName == tutorialLevelName)
         {
             // The tutorial runs at a fixed speed equal to level 2.
-            timeFactor = 1.25f;           
-            Time.timeScale = timeFactor;
+            levelTimeFactor = 1.25f;           
+            Time.timeScale = levelTimeFactor;
             MapSpriteEditor.SpawnSprite();
         }
             
